@@ -5,18 +5,6 @@ using Microsoft.Xna.Framework;
 namespace Orbital_Arena
 {
     /// <summary>
-    /// Enum describes the screen transition state.
-    /// </summary>
-    public enum ScreenState
-    {
-        TransitionOn,
-        Active,
-        TransitionOff,
-        Hidden,
-    }
-
-
-    /// <summary>
     /// A screen is a single layer that has update and draw logic, and which
     /// can optionally accept input.
     /// </summary>
