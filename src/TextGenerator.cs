@@ -10,7 +10,6 @@ using Microsoft.Xna.Framework.Input;
 //Add These Two
 
 using ParticleSettings; //This is a reference to the ParticleSystem Project
-using ParticleSystem;
 
 namespace Orbital_Arena
 {
