@@ -702,10 +702,10 @@ namespace Orbital_Arena
                     foreach (Player p2 in PlayerList)
                     {
                         // Delivering the bomb to a base arms that base and awards 10 points. The
-                        // check skips the carrier's own base and requires the carrier's own base
-                        // to still stand. BombTimer set to -5 delays the next bomb spawn to 15
+                        // check skips the carrier's own base and requires the target base to
+                        // still stand. BombTimer set to -5 delays the next bomb spawn to 15
                         // seconds instead of 10.
-                        if (player.PlayerID != p2.PlayerBase.BaseID && player.HasBomb && player.PlayerBase.Alive)
+                        if (player.PlayerID != p2.PlayerBase.BaseID && player.HasBomb && p2.PlayerBase.Alive)
                     {
                         if (player.Bounds.Intersects(p2.PlayerBase.Bounds))
                         {
@@ -768,12 +768,12 @@ namespace Orbital_Arena
                         Stars.AddParticles(a.Position + a.Center, Vector2.Zero);
                         a.Position += a.Velocity;
 
-                        // Each component shrinks by about 2% of Y per frame once it is beyond
+                        // Each component shrinks by about 2% of itself per frame once it is beyond
                         // ±0.3, so free artifacts slow toward a drift instead of bouncing forever.
                         if (a.Velocity.X < -0.3)
-                            a.Velocity.X += a.Velocity.Y / 50 * -1;
+                            a.Velocity.X += a.Velocity.X / 50 * -1;
                         if (a.Velocity.X > 0.3)
-                            a.Velocity.X -= a.Velocity.Y / 50;
+                            a.Velocity.X -= a.Velocity.X / 50;
 
                         if (a.Velocity.Y < -0.3)
                             a.Velocity.Y += a.Velocity.Y / 50 * -1;
@@ -1041,6 +1041,7 @@ namespace Orbital_Arena
                                     if (Game.SoundEffects)
                                         AsteroidHit.Play();
                                     R.Alive = false;
+                                    player.ShotsHit += 1;
                                     A.Width -= 1.5f;
                                     A.Height -= 1.5f;
                                 }
@@ -1339,8 +1340,8 @@ namespace Orbital_Arena
         }
 
         /// <summary>
-        /// Kills the projectile on the first barrier it overlaps. Vertical barriers are checked
-        /// first. The barrier hit sound plays only for vertical barriers.
+        /// Kills the projectile on the first barrier it overlaps, with the barrier hit sound.
+        /// Vertical barriers are checked first.
         /// </summary>
         public void BarrierCollision(Projectile p, bool AddExplosion)
         {
@@ -1375,6 +1376,8 @@ namespace Orbital_Arena
                 {
                     p.Alive = false;
                     BarrierDebri.AddParticles(p.Position, Vector2.Zero);
+                    if (Game.SoundEffects)
+                        BarrierHit.Play();
                     if (AddExplosion == true)
                     {
                         if (Game.Hearts)
@@ -1568,10 +1571,8 @@ namespace Orbital_Arena
                         //Top
                         if (Loc == 3)
                         {
-                            // The horizontal spawn spot is taken from 10%–90% of the screen
-                            // height, not the width.
-                            W.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Height * .1f,
-                                Game.ScreenBounds.Height * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Top);
+                            W.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Width * .1f,
+                                Game.ScreenBounds.Width * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Top);
                             W.Velocity = new Vector2(0, MathHelper.Lerp(1, 5, (float)Random.NextDouble()));
                         }
                         else
@@ -1579,8 +1580,8 @@ namespace Orbital_Arena
                             //Bottom
                             if (Loc == 4)
                             {
-                                W.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Height * .1f,
-                                    Game.ScreenBounds.Height * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Bottom);
+                                W.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Width * .1f,
+                                    Game.ScreenBounds.Width * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Bottom);
                                 W.Velocity = new Vector2(0, MathHelper.Lerp(-1, -5, (float)Random.NextDouble()));
                             }
                         }
@@ -1659,8 +1660,8 @@ namespace Orbital_Arena
                         //Top
                         if (Loc == 3)
                         {
-                            B.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Height * .1f,
-                                Game.ScreenBounds.Height * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Top);
+                            B.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Width * .1f,
+                                Game.ScreenBounds.Width * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Top);
                             B.Velocity = new Vector2(0, MathHelper.Lerp(1, 5, (float)Random.NextDouble()));
                         }
                         else
@@ -1668,8 +1669,8 @@ namespace Orbital_Arena
                             //Bottom
                             if (Loc == 4)
                             {
-                                B.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Height * .1f,
-                                    Game.ScreenBounds.Height * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Bottom);
+                                B.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Width * .1f,
+                                    Game.ScreenBounds.Width * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Bottom);
                                 B.Velocity = new Vector2(0, MathHelper.Lerp(-1, -5, (float)Random.NextDouble()));
                             }
                         }
@@ -1749,8 +1750,8 @@ namespace Orbital_Arena
                         //Top
                         if (Loc == 3)
                         {
-                            PU.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Height * .1f,
-                                Game.ScreenBounds.Height * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Top);
+                            PU.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Width * .1f,
+                                Game.ScreenBounds.Width * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Top);
                             PU.Velocity = new Vector2(0, MathHelper.Lerp(1, 5, (float)Random.NextDouble()));
                         }
                         else
@@ -1758,8 +1759,8 @@ namespace Orbital_Arena
                             //Bottom
                             if (Loc == 4)
                             {
-                                PU.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Height * .1f,
-                                    Game.ScreenBounds.Height * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Bottom);
+                                PU.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Width * .1f,
+                                    Game.ScreenBounds.Width * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Bottom);
                                 PU.Velocity = new Vector2(0, MathHelper.Lerp(-1, -5, (float)Random.NextDouble()));
                             }
                         }
@@ -1855,8 +1856,8 @@ namespace Orbital_Arena
                         //Top
                         if (Loc == 3)
                         {
-                            N.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Height * .1f,
-                                Game.ScreenBounds.Height * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Top);
+                            N.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Width * .1f,
+                                Game.ScreenBounds.Width * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Top);
                             N.Velocity = new Vector2(0, MathHelper.Lerp(1, 5, (float)Random.NextDouble()));
                         }
                         else
@@ -1864,8 +1865,8 @@ namespace Orbital_Arena
                             //Bottom
                             if (Loc == 4)
                             {
-                                N.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Height * .1f,
-                                    Game.ScreenBounds.Height * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Bottom);
+                                N.Position = new Vector2(MathHelper.Lerp(Game.ScreenBounds.Width * .1f,
+                                    Game.ScreenBounds.Width * .9f, (float)Random.NextDouble()), Game.ScreenBounds.Bottom);
                                 N.Velocity = new Vector2(0, MathHelper.Lerp(-1, -5, (float)Random.NextDouble()));
                             }
                         }

@@ -54,8 +54,8 @@ namespace Orbital_Arena
         {
             this.particleSystem = particleSystem;
             this.position = initialPosition;
-            // Example: 10 particles per second gives an interval of 0.02 seconds here.
-            this.timeBetweenParticles = 0.2f / particlesPerSecond;
+            // Example: 10 particles per second gives an interval of 0.1 seconds here.
+            this.timeBetweenParticles = 1f / particlesPerSecond;
         }
 
         #endregion

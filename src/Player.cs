@@ -489,7 +489,7 @@ namespace Orbital_Arena
                 if (this.Number == (int)PlayerIndex.Three)
                     this.PlayerBase.Position = new Vector2(Game.SafeBounds.X, Game.SafeBounds.Height / 2 - this.PlayerBase.Center.Y);
                 if (this.Number == (int)PlayerIndex.Four)
-                    this.PlayerBase.Position = new Vector2(Game.SafeBounds.Width / 2 + this.PlayerBase.Center.X, Game.SafeBounds.Height - this.PlayerBase.Texture.Height);
+                    this.PlayerBase.Position = new Vector2(Game.SafeBounds.Width / 2 - this.PlayerBase.Center.X, Game.SafeBounds.Height - this.PlayerBase.Texture.Height);
 
                 this.PlayerBase.BaseID = this.PlayerID;
                 this.PlayerBase.Alive = true;
