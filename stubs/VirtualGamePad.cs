@@ -43,6 +43,21 @@ namespace Orbital_Arena.Tests
         [DllImport(SDL)]
         static extern IntPtr SDL_GetError();
 
+        [DllImport(SDL)]
+        static extern int SDL_NumJoysticks();
+
+        [DllImport(SDL)]
+        static extern int SDL_JoystickInstanceID(IntPtr joystick);
+
+        [DllImport(SDL)]
+        static extern int SDL_JoystickGetDeviceInstanceID(int deviceIndex);
+
+        [DllImport(SDL)]
+        static extern int SDL_JoystickDetachVirtual(int deviceIndex);
+
+        [DllImport(SDL)]
+        static extern void SDL_JoystickClose(IntPtr joystick);
+
         readonly IntPtr joystick;
 
         VirtualGamePad(IntPtr joystick)
@@ -69,6 +84,23 @@ namespace Orbital_Arena.Tests
             if (joystick == IntPtr.Zero)
                 throw new InvalidOperationException("SDL: " + Marshal.PtrToStringAnsi(SDL_GetError()));
             return new VirtualGamePad(joystick);
+        }
+
+        /// <summary>
+        /// Unplugs the pad.
+        /// </summary>
+        public void Detach()
+        {
+            int id = SDL_JoystickInstanceID(joystick);
+            for (int i = 0; i < SDL_NumJoysticks(); i++)
+            {
+                if (SDL_JoystickGetDeviceInstanceID(i) == id)
+                {
+                    SDL_JoystickDetachVirtual(i);
+                    break;
+                }
+            }
+            SDL_JoystickClose(joystick);
         }
 
         public void Press(Button button)

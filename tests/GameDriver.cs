@@ -25,6 +25,22 @@ namespace Orbital_Arena.Tests
         public readonly ScreenManager Screens;
         public readonly VirtualGamePad[] Pads;
 
+        /// <summary>
+        /// MonoGame quits SDL when a Game is disposed, and Mesa's GLX then crashes when the next
+        /// Game opens its window (seen on arm64). SDL is left running from one Game to the next.
+        /// </summary>
+        static GameDriver()
+        {
+            FieldInfo quit = typeof(Microsoft.Xna.Framework.Game).Assembly.GetType("Sdl")
+                .GetField("Quit", BindingFlags.Static | BindingFlags.Public);
+            quit.SetValue(null, Delegate.CreateDelegate(quit.FieldType,
+                typeof(GameDriver).GetMethod(nameof(KeepSdl), BindingFlags.Static | BindingFlags.NonPublic)));
+        }
+
+        static void KeepSdl()
+        {
+        }
+
         GameDriver(Game game, Action<GameDriver> script, int pads) : base(game)
         {
             this.script = script;
@@ -35,9 +51,9 @@ namespace Orbital_Arena.Tests
         /// <summary>
         /// Starts the program as Main does, with pads plugged in, and runs script against it.
         /// Static state left by an earlier run is reset first; trial says what the marketplace
-        /// stand-in reports.
+        /// stand-in reports. With endsGame the game must end itself while the script waits.
         /// </summary>
-        public static void Run(Action<GameDriver> script, int pads = 1, bool trial = true)
+        public static void Run(Action<GameDriver> script, int pads = 1, bool trial = true, bool endsGame = false)
         {
             typeof(SignedInGamer).GetField("SignedOut", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             while (Gamer.SignedInGamers.Count > 0)
@@ -51,9 +67,11 @@ namespace Orbital_Arena.Tests
                 Globals.Game.Components.Add(driver);
                 new Thread(driver.RunScript) { IsBackground = true }.Start();
                 Globals.Game.Run();
+                foreach (VirtualGamePad pad in driver.Pads)
+                    pad.Detach();
                 if (driver.error != null)
                     throw new Exception("script failed", driver.error);
-                Assert.True(driver.done, "the game ended before the script");
+                Assert.True(driver.done != endsGame, endsGame ? "the game did not end" : "the game ended before the script");
             }
         }
 
@@ -120,6 +138,49 @@ namespace Orbital_Arena.Tests
         {
             WaitUntil(() => Top is T && Top.ScreenState == ScreenState.Active);
             return (T)Top;
+        }
+
+        /// <summary>
+        /// Starts a match as the game selection screen does, for players on pads One, Two and
+        /// so on with temporary profiles named P1, P2..., and returns it once it runs.
+        /// </summary>
+        public GameplayScreen StartMatch(GameplayScreen.GameType mode, int players = 2)
+        {
+            PlayerSortingScreen.Players.Clear();
+            for (int i = 0; i < 4; i++)
+                PlayerSortingScreen.Players.Add(new PlayerData
+                {
+                    ControllerIndex = (PlayerIndex)i,
+                    UsingTempProfile = i < players,
+                    Name = i < players ? "P" + (i + 1) : string.Empty,
+                });
+            LoadingScreen.Load(Screens, true, PlayerIndex.One, new GameplayScreen());
+            GameplayScreen.gameType = mode;
+            WaitUntil(() => Top is GameplayScreen);
+            Wait();
+            return (GameplayScreen)Top;
+        }
+
+        /// <summary>
+        /// A frame's time, for calling a screen's update methods directly.
+        /// </summary>
+        public static GameTime Frame(double seconds = 1 / 60.0)
+        {
+            return new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(seconds));
+        }
+
+        /// <summary>
+        /// A private field of a screen, such as a menu's entries or a match's pickups.
+        /// </summary>
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
         }
 
         /// <summary>
