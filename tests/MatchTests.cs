@@ -1,5 +1,7 @@
 using System;
 using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 using B = Orbital_Arena.Tests.VirtualGamePad.Button;
 using Mode = Orbital_Arena.GameplayScreen.GameType;
@@ -81,7 +83,7 @@ namespace Orbital_Arena.Tests
         }
 
         [Fact]
-        public void StartPausesAndResumeOrQuitLeaveThePauseMenu()
+        public void StartBackOrAnUnpluggedPadPauseAndResumeOrQuitLeaveThePauseMenu()
         {
             GameDriver.Run(d =>
             {
@@ -95,6 +97,14 @@ namespace Orbital_Arena.Tests
 
                 d.Tap(B.Back);
                 d.WaitFor<PauseMenuScreen>();
+                d.Tap(B.B);
+                d.WaitFor<GameplayScreen>();
+
+                // Unplugging a player's pad pauses too.
+                d.Pads[0].Detach();
+                d.WaitFor<PauseMenuScreen>();
+                d.Pads[0] = VirtualGamePad.Attach();
+                d.WaitUntil(() => GamePad.GetState(PlayerIndex.One).IsConnected);
                 d.Tap(B.DPadDown);
                 d.Tap(B.A);
                 d.WaitFor<MessageBoxScreen>();
