@@ -60,6 +60,8 @@ namespace Orbital_Arena.Tests
                 Guide.SignOut(Gamer.SignedInGamers[0].PlayerIndex);
             Guide.IsTrialMode = trial;
             Orbital_Arena.Game.RetroMode = Orbital_Arena.Game.Hearts = OptionsMenuScreen.Music = false;
+            Orbital_Arena.Game.ControllingPlayer = PlayerIndex.One;
+            StartScreen.Active = MainMenuScreen.Active = OptionsMenuScreen.Active = PlayerSortingScreen.Active = false;
 
             using (Globals.Game = new Orbital_Arena.Game())
             {
