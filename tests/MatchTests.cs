@@ -70,6 +70,28 @@ namespace Orbital_Arena.Tests
         }
 
         [Fact]
+        public void PlayersFlyWithTheLeftStickAndFireWithTheRightInRetroArt()
+        {
+            GameDriver.Run(d =>
+            {
+                Game.RetroMode = Game.Hearts = true;
+                d.StartMatch(Mode.DeathMatch);
+                Player p1 = GameplayScreen.PlayerList[0];
+                Assert.Equal("Textures/Player/RetroMode/Ship", p1.ShipTexture.Name);
+
+                float x = p1.Position.X;
+                d.Pads[0].SetStick(false, new Vector2(1, 0));
+                d.WaitUntil(() => p1.Position.X > x + 50);
+                d.Pads[0].SetStick(false, Vector2.Zero);
+
+                d.Pads[0].SetStick(true, new Vector2(0, 1));
+                d.WaitUntil(() => p1.ShotsFired > 0);
+                Assert.Contains(p1.Bullets, b => b.Alive);
+                Assert.Equal(-MathHelper.PiOver2, p1.TurretRotation, 3);
+            }, trial: false);
+        }
+
+        [Fact]
         public void TheDiseasedEndsWhenEveryoneIsInfected()
         {
             GameDriver.Run(d =>
