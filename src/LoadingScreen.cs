@@ -83,7 +83,7 @@ namespace Orbital_Arena
                 }
 
                 // Once the load has finished, we use ResetElapsedTime to tell
-                // the  game timing mechanism that we have just finished a very
+                // the game timing mechanism that we have just finished a very
                 // long frame, and that it should not try to catch up.
                 ScreenManager.Game.ResetElapsedTime();
             }

@@ -90,6 +90,9 @@ namespace Orbital_Arena
             get { return entrySelector; }
         }
 
+        /// <summary>
+        /// The beep of a confirmed choice.
+        /// </summary>
         public SoundEffect MenuSelectedBeep
         {
             get { return menuSelectedBeep; }

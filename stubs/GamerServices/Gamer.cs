@@ -54,7 +54,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class GamerPrivileges
     {
-        public bool AllowPurchaseContent { get; internal set; }
+        public bool AllowPurchaseContent { get; }
     }
 
     /// <summary>
