@@ -75,7 +75,7 @@ namespace Orbital_Arena.Tests
             GameDriver.Run(d =>
             {
                 Game.RetroMode = Game.Hearts = true;
-                d.StartMatch(Mode.DeathMatch);
+                d.StartMatch(Mode.Numbers);
                 Player p1 = GameplayScreen.PlayerList[0];
                 Assert.Equal("Textures/Player/RetroMode/Ship", p1.ShipTexture.Name);
 
