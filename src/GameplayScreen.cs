@@ -752,8 +752,8 @@ namespace Orbital_Arena
                     }
                 }
 
-                //Asteroids 
-                if (gameType == GameType.Survivor)
+                //Asteroids, once a frame on the first player's turn
+                if (gameType == GameType.Survivor && player == PlayerList[0])
                 {
                     UpdateAsteroids(gameTime);
                 }
@@ -765,31 +765,38 @@ namespace Orbital_Arena
                     // enumerated.
                     foreach (Artifact a in FreeArtifacts)
                     {
-                        Stars.AddParticles(a.Position + a.Center, Vector2.Zero);
-                        a.Position += a.Velocity;
+                        // Free artifacts move once a frame, on the first player's turn; every
+                        // player then gets its pickup check.
+                        if (player == PlayerList[0])
+                        {
+                            Stars.AddParticles(a.Position + a.Center, Vector2.Zero);
+                            a.Position += a.Velocity;
 
-                        // Each component shrinks by about 2% of itself per frame once it is beyond
-                        // ±0.3, so free artifacts slow toward a drift instead of bouncing forever.
-                        if (a.Velocity.X < -0.3)
-                            a.Velocity.X += a.Velocity.X / 50 * -1;
-                        if (a.Velocity.X > 0.3)
-                            a.Velocity.X -= a.Velocity.X / 50;
+                            // Each component shrinks by about 2% of itself per frame once it is
+                            // beyond ±0.3, so free artifacts slow toward a drift instead of
+                            // bouncing forever.
+                            if (a.Velocity.X < -0.3)
+                                a.Velocity.X += a.Velocity.X / 50 * -1;
+                            if (a.Velocity.X > 0.3)
+                                a.Velocity.X -= a.Velocity.X / 50;
 
-                        if (a.Velocity.Y < -0.3)
-                            a.Velocity.Y += a.Velocity.Y / 50 * -1;
-                        if (a.Velocity.Y > 0.3)
-                            a.Velocity.Y -= a.Velocity.Y / 50;
+                            if (a.Velocity.Y < -0.3)
+                                a.Velocity.Y += a.Velocity.Y / 50 * -1;
+                            if (a.Velocity.Y > 0.3)
+                                a.Velocity.Y -= a.Velocity.Y / 50;
 
-                        // Bounces off the screen edges using half the texture size as the margin,
-                        // so artifacts reflect roughly when their centre crosses an edge.
-                        if (a.Position.X + a.Texture.Width - a.Texture.Width / 2 >= Game.ScreenBounds.Width)
-                            a.Velocity.X *= -1;
-                        if (a.Position.X + a.Texture.Width / 2 <= 0)
-                            a.Velocity.X *= -1;
-                        if (a.Position.Y + a.Texture.Height - a.Texture.Width / 2 >= Game.ScreenBounds.Height)
-                            a.Velocity.Y *= -1;
-                        if (a.Position.Y + a.Texture.Height / 2 <= 0)
-                            a.Velocity.Y *= -1;
+                            // Bounces off the screen edges using half the texture size as the
+                            // margin, so artifacts reflect roughly when their centre crosses an
+                            // edge.
+                            if (a.Position.X + a.Texture.Width - a.Texture.Width / 2 >= Game.ScreenBounds.Width)
+                                a.Velocity.X *= -1;
+                            if (a.Position.X + a.Texture.Width / 2 <= 0)
+                                a.Velocity.X *= -1;
+                            if (a.Position.Y + a.Texture.Height - a.Texture.Height / 2 >= Game.ScreenBounds.Height)
+                                a.Velocity.Y *= -1;
+                            if (a.Position.Y + a.Texture.Height / 2 <= 0)
+                                a.Velocity.Y *= -1;
+                        }
 
                         if (player.Alive)
                         {

@@ -218,7 +218,7 @@ namespace Orbital_Arena.Tests
         }
 
         [Fact]
-        public void FreeStarsSlowDownSideways()
+        public void FreeStarsDriftOnceAFrameAndSlowDownSideways()
         {
             InMatch(Mode.ArtifactHunter, (match, p1, p2) =>
             {
@@ -227,16 +227,22 @@ namespace Orbital_Arena.Tests
                 star.Position = new Vector2(640, 600);
                 star.Velocity = new Vector2(2, 0);
                 match.UpdatePlayers(Frame());
-                Assert.InRange(star.Velocity.X, 1.9f, 1.99f);
+                Assert.Equal(642, star.Position.X);
+                Assert.InRange(star.Velocity.X, 1.95f, 1.97f);
             });
         }
 
         [Fact]
-        public void RocketHitsOnAsteroidsCountTowardAccuracy()
+        public void AsteroidsDriftOnceAFrameAndRocketHitsOnThemCountTowardAccuracy()
         {
             InMatch(Mode.Survivor, (match, p1, p2) =>
             {
                 Asteroid asteroid = GameDriver.Field<Asteroid[]>(match, "Asteroids").First(a => a.Alive && !a.Frozen);
+                asteroid.Position = new Vector2(640, 360);
+                asteroid.Velocity = new Vector2(0.5f, 0.25f);
+                match.UpdatePlayers(Frame());
+                Assert.Equal(new Vector2(640.5f, 360.25f), asteroid.Position);
+
                 Projectile rocket = Aim(p1.Rockets[0], p1, asteroid.Position);
                 int hits = p1.ShotsHit;
                 match.UpdatePlayers(Frame());
