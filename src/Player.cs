@@ -1010,7 +1010,7 @@ namespace Orbital_Arena
                         p.Rotation = (float)Math.Atan2(p.Velocity.Y, p.Velocity.X);
                     }
 
-                    if (p.Position.X + p.Texture.Width / 2 <= 0)
+                    if (p.Position.X - p.Texture.Width / 2 <= 0)
                     {
                         p.Velocity.X *= -1;
                         p.Rotation = (float)Math.Atan2(p.Velocity.Y, p.Velocity.X);
@@ -1022,7 +1022,7 @@ namespace Orbital_Arena
                         p.Rotation = (float)Math.Atan2(p.Velocity.Y, p.Velocity.X);
                     }
 
-                    if (p.Position.Y + p.Texture.Height / 2 <= 0)
+                    if (p.Position.Y - p.Texture.Height / 2 <= 0)
                     {
                         p.Velocity.Y *= -1;
                         p.Rotation = (float)Math.Atan2(p.Velocity.Y, p.Velocity.X);
