@@ -139,7 +139,7 @@ namespace Orbital_Arena
             Texture2D Box = ScreenManager.Box;
             spriteBatch.Begin();
             spriteBatch.DrawString(SmallFont, "v1.12", new Vector2(ScreenManager.GraphicsDevice.Viewport.Width / 2 -
-                                                                                SmallFont.MeasureString("v1.0").X / 2,
+                                                                                SmallFont.MeasureString("v1.12").X / 2,
                                                                                 (ScreenManager.GraphicsDevice.Viewport.Height / 4) * 1.08f), Color.White * TransitionAlpha);
             spriteBatch.Draw(Box, new Rectangle(700, 244, 336, 100), Color.White * TransitionAlpha);
             // In trial mode, index 2 is Unlock and 3 is Exit. Otherwise index 2 is Exit and 3
