@@ -42,6 +42,10 @@ namespace Orbital_Arena
             spriteBatch = ScreenManager.SpriteBatch;
             HasDeterminedPlayer = false;
         }
+        public override void UnloadContent()
+        {
+            Content.Unload();
+        }
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
             for (int i = 0; i < 4; i++)
@@ -53,6 +57,8 @@ namespace Orbital_Arena
                     Game.ControllingPlayer = (PlayerIndex)i;
                     HasDeterminedPlayer = true;
                     ScreenManager.AddScreen(new MainMenuScreen(), Game.ControllingPlayer);
+                    // The main menu adds a fresh start screen when it is cancelled.
+                    ExitScreen();
                     // Returning here skips base.Update for the frame the player is chosen.
                     return;
                 }
