@@ -33,8 +33,7 @@ namespace Orbital_Arena {
         
         public PlayerSortingScreen() 
         {
-            // This handler is attached per instance and never detached, so every constructed
-            // screen keeps reacting to sign-outs.
+            // Each screen reacts to sign-outs until it is removed; UnloadContent detaches it.
             SignedInGamer.SignedOut += SignOut;
         }
 
@@ -78,6 +77,12 @@ namespace Orbital_Arena {
                 Players[i].WasConnected = GamePad.GetState((PlayerIndex)i).IsConnected;
                 Players[i].ControllerIndex = (PlayerIndex)i;
             }
+        }
+
+        public override void UnloadContent()
+        {
+            SignedInGamer.SignedOut -= SignOut;
+            Content.Unload();
         }
 
         public override void HandleInput(InputState input)
@@ -131,7 +136,6 @@ namespace Orbital_Arena {
                         Players[j].WasConnected = GamePad.GetState((PlayerIndex)j).IsConnected;
                         CurrentPlayerIndexes.Add((PlayerIndex)j);
                     }
-                    Players[j].WasConnected = GamePad.GetState((PlayerIndex)j).IsConnected;
                     Players[j].GPS = GamePad.GetState((PlayerIndex)j);
 
                     if (Players[j].GPS.IsConnected == false && Players[j].WasConnected == true)
