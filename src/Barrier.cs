@@ -15,10 +15,10 @@ namespace Orbital_Arena
         {
             Position = Vector2.Zero;
             Texture = LoadedTexture;
-            // Integer division runs before the cast, so odd sizes round down: a 33x17 texture
-            // gives center (16, 8). Throws if LoadedTexture is null.
-            Center = new Vector2((float)(Texture.Width / 2),
-                (float)(Texture.Height / 2));
+            // Integer division, so odd sizes round down: a 33x17 texture gives center (16, 8).
+            // Throws if LoadedTexture is null.
+            Center = new Vector2(Texture.Width / 2,
+                Texture.Height / 2);
             Velocity = Vector2.Zero;
             // Empty until a caller sets it.
             Bounds = Rectangle.Empty;

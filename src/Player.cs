@@ -1193,8 +1193,8 @@ namespace Orbital_Arena
                                 // gives -0.12, i=5 gives +0.15 radians. The spread is therefore
                                 // lopsided, not symmetric.
                                 shotgunrot *= -1f;
-                                p.Velocity = (new Vector2((float)Math.Cos(this.TurretRotation + ((float)i * shotgunrot)), (float)Math.Sin(this.TurretRotation + ((float)i * shotgunrot)))) * 20;
-                                p.Rotation = this.TurretRotation + ((float)i * shotgunrot);
+                                p.Velocity = (new Vector2((float)Math.Cos(this.TurretRotation + (i * shotgunrot)), (float)Math.Sin(this.TurretRotation + (i * shotgunrot)))) * 20;
+                                p.Rotation = this.TurretRotation + (i * shotgunrot);
                                 break;
                             }
                         }

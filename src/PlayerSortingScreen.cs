@@ -248,9 +248,9 @@ namespace Orbital_Arena {
                         spriteBatch.DrawString(font, Players[i].Name, Offset + new Vector2(10, 10), color);
                         spriteBatch.DrawString(font, "Controller Number: " + Players[i].ControllerIndex, Offset + new Vector2(10, 45), color);
                     }
-                    // Subtracting 1 on both sides cancels out, so this marks the slot whose
-                    // controller is the controlling player, only while it is connected.
-                    if ((int)Players[i].ControllerIndex - 1 == (int)Game.ControllingPlayer - 1 && Players[i].GPS.IsConnected)
+                    // Marks the slot whose controller is the controlling player, only while it is
+                    // connected.
+                    if (Players[i].ControllerIndex == Game.ControllingPlayer && Players[i].GPS.IsConnected)
                         spriteBatch.Draw(StartGameTexture, Offset, color);
                     if (Players[i].Gamer == null && Players[i].UsingTempProfile == false && Players[i].GPS.IsConnected)
                         spriteBatch.Draw(PressToJoinTexture, Offset, color);
