@@ -48,7 +48,7 @@ namespace Orbital_Arena
         }
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < InputState.MaxInputs; i++)
             {
                 // Reads the pad directly rather than comparing frames, so an A already held when
                 // this screen appears counts at once. The first pad in index order wins.
