@@ -2137,7 +2137,7 @@ namespace Orbital_Arena
             spriteBatch.End();
 
             // Players draw between two SpriteBatch passes because Player.Draw takes the batch and
-            // presumably begins its own.
+            // begins and ends its own.
             foreach (Player p in PlayerList)
             {
                 p.Draw(gameTime, spriteBatch);
@@ -2180,6 +2180,10 @@ namespace Orbital_Arena
         }
         #endregion
 
+        /// <summary>
+        /// The eight match modes. Their order must stay as it is wherever they are stored or
+        /// compared by number.
+        /// </summary>
         public enum GameType
         {
             DeathMatch,
@@ -2189,10 +2193,6 @@ namespace Orbital_Arena
             Survivor,
             Numbers,
             King,
-            /// <summary>
-            /// The eight match modes. Their order must stay as it is wherever they are stored or
-            /// compared by number.
-            /// </summary>
             Collector
         }
     }

@@ -368,7 +368,7 @@ namespace Orbital_Arena
                     this.Bullets[i] = new Projectile(Content.Load<Texture2D>("Textures/Game/RetroMode/Bullet"));
                     this.Lasers[i] = new Projectile(Content.Load<Texture2D>("Textures/Game/RetroMode/Laser"));
                     this.Shots[i] = new Projectile(Content.Load<Texture2D>("Textures/Game/RetroMode/Shot"));
-                    this.SubDominators    [i] = new Projectile(Content.Load<Texture2D>("Textures/Game/RetroMode/SubDominator"));
+                    this.SubDominators[i] = new Projectile(Content.Load<Texture2D>("Textures/Game/RetroMode/SubDominator"));
                 }
 
                 for (var i = 0; i < 3; i++)

@@ -7,8 +7,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
-//Add These Two
-
 using ParticleSettings; //This is a reference to the ParticleSystem Project
 
 namespace Orbital_Arena
