@@ -22,7 +22,7 @@ namespace Orbital_Arena
                                                     "Kill other players to free\nup the stars they contain!\nEach Player starts with 3,\ncollect all of them to win!");
             GameTypeDescription DropDeath = new GameTypeDescription(Content.Load<Texture2D>("Textures/GameTypes/GT2"),
                                                     "Self explanatory, first\nplayer to 10 kills wins!");
-            GameTypeDescription TTours = new GameTypeDescription(Content.Load<Texture2D>("Textures/GameTypes/GT3"),
+            GameTypeDescription Diseased = new GameTypeDescription(Content.Load<Texture2D>("Textures/GameTypes/GT3"),
                                                     "Watch out for the deseased\nplayers! Survive for 30\nseconds to win!");
             GameTypeDescription Frenzy = new GameTypeDescription(Content.Load<Texture2D>("Textures/GameTypes/GT4"),
                                                     "SO MANY WEAPONS! First\nplayer to 10 kills wins!");
@@ -37,7 +37,7 @@ namespace Orbital_Arena
             // The order of these Add calls sets the indices 0 to 7 that Draw receives as Number.
             GameTypes.Add(StarCollector);
             GameTypes.Add(DropDeath);
-            GameTypes.Add(TTours);
+            GameTypes.Add(Diseased);
             GameTypes.Add(Frenzy);
             GameTypes.Add(Debris);
             GameTypes.Add(Math);
